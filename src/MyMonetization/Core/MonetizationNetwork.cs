@@ -1,0 +1,8 @@
+namespace MyMonetization.Core
+{
+    public enum MonetizationNetwork
+    {
+        UnityMonetization,
+        AudienceNetwork
+    }
+}

@@ -1,0 +1,10 @@
+namespace NativeReview.Core
+{
+    public static class NativeIosRate
+    {
+        public static void RequestReview()
+        {
+
+        }
+    }
+}
