@@ -36,7 +36,7 @@ namespace MyMonetization.Core
                 {
                     if (fbRewardVideo != null)
                     {
-                        if (unityRewardVideo.IsLoaded)
+                        if (unityRewardVideo.IsLoaded || fbRewardVideo.IsLoaded)
                             return true;
                         else
                             return false;
