@@ -173,7 +173,7 @@ namespace UnityEngine
             Debug.Messages.Clear();
         }
 
-        public static void LoadScene(int buildIndex)
+        static void LoadScene(int buildIndex)
         {
             foreach (var gameObject in objects.ToArray())
                 if (!gameObject.keepOnLoad)
