@@ -205,7 +205,6 @@ namespace UnityEngine
                 if (IsRunning(invoke.owner))
                     Call(invoke.owner, invoke.method);
             }
-            routines.RemoveAll(r => !IsRunning(r.owner));
             foreach (var routine in routines.Where(r => r.frame < Time.frameCount && r.due <= Time.time).ToList())
             {
                 routines.Remove(routine);
