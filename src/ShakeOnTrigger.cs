@@ -9,7 +9,7 @@ public class ShakeOnTrigger : MonoBehaviour {
 		_shakeInstance = CameraShaker.Instance.StartShake(2f, 15f, 2f);
 		// Faded out at once, so nothing shakes until the player enters.
 		_shakeInstance.StartFadeOut(0f);
-		_shakeInstance.DeleteOnInactive = true;
+		_shakeInstance.DeleteOnInactive = false;
 	}
 	
 	void OnTriggerEnter(Collider c) {

@@ -12,14 +12,13 @@ namespace EZCameraShake
         public float ScaleMagnitude = 1f;
 
         /// <summary>
-        /// Drop the shake once a fade-out that ran over time has ended.
+        /// Drop the shake once it is at rest.
         /// </summary>
         public bool DeleteOnInactive;
 
         readonly bool oneOff;
         readonly float fadeOutTime;
         float fade, target, rate, tick;
-        bool fadedOverTime;
 
         /// <summary>
         /// A lasting shake, at rest until it fades in.
@@ -45,17 +44,15 @@ namespace EZCameraShake
         /// </summary>
         public float NormalizedFadeTime => fade;
 
-        internal bool IsFinished => DeleteOnInactive && fadedOverTime && fade == 0;
+        internal bool IsFinished => DeleteOnInactive && fade == 0 && target == 0;
 
         public void StartFadeIn(float fadeInTime)
         {
-            fadedOverTime = false;
             FadeTo(1, fadeInTime);
         }
 
         public void StartFadeOut(float fadeOutTime)
         {
-            fadedOverTime = fadeOutTime > 0;
             FadeTo(0, fadeOutTime);
         }
 

@@ -170,6 +170,7 @@ namespace UnityEngine
             Input.Clear();
             PlayerPrefs.Reload();
             Monetization.Monetization.initialized = false;
+            AudienceNetwork.RewardedVideoAd.ClosedAtOnce = false;
             Debug.Messages.Clear();
         }
 

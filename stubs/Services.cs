@@ -1,6 +1,7 @@
 // Stand-ins for the outside services that the game calls: Unity Analytics, Unity Ads
 // (Monetization), Audience Network, and the sky renderer's component. No ad is fetched; each shown
-// ad is reported and watched to the end; the sky is not drawn.
+// ad is reported and watched to the end, unless an Audience Network video is set to be closed at
+// once; the sky is not drawn.
 using System;
 using UnityEngine;
 
@@ -89,12 +90,18 @@ namespace AudienceNetwork
     }
 
     /// <summary>
-    /// Loads at once; a shown video is watched to the end and closed at the end of the frame.
+    /// Loads at once; a shown video is watched to the end, unless ClosedAtOnce, and closed at the end
+    /// of the frame.
     /// </summary>
     public class RewardedVideoAd
     {
+        /// <summary>
+        /// The viewer closes each video as soon as it starts.
+        /// </summary>
+        public static bool ClosedAtOnce;
+
         readonly string placementId;
-        public Action RewardedVideoAdDidLoad, RewardedVideoAdWillLogImpression, RewardedVideoAdDidClick, RewardedVideoAdDidClose, rewardedVideoAdActivityDestroyed;
+        public Action RewardedVideoAdDidLoad, RewardedVideoAdWillLogImpression, RewardedVideoAdComplete, RewardedVideoAdDidClick, RewardedVideoAdDidClose, rewardedVideoAdActivityDestroyed;
         public Action<string> RewardedVideoAdDidFailWithError;
 
         public RewardedVideoAd(string placementId) => this.placementId = placementId;
@@ -108,6 +115,8 @@ namespace AudienceNetwork
             Engine.RunLater(() =>
             {
                 RewardedVideoAdWillLogImpression?.Invoke();
+                if (!ClosedAtOnce)
+                    RewardedVideoAdComplete?.Invoke();
                 RewardedVideoAdDidClose?.Invoke();
             });
         }

@@ -343,6 +343,11 @@ public class GameTests
         Host.Start("ads");
         Host.Do("click RewardVidoAdsBtn");
         Assert.True(Logged("Video Complete Watch: True"));
+
+        Host.Start("ads");
+        AudienceNetwork.RewardedVideoAd.ClosedAtOnce = true;
+        Host.Do("click RewardVidoAdsBtn");
+        Assert.Equal(new[] { "Video Complete Watch: False" }, Debug.Messages.Where(m => m.StartsWith("Video")));
     }
 
     [Fact]
@@ -434,7 +439,10 @@ public class GameTests
         Assert.NotEqual(rest, camera.position);
         Host.Do("exit");
         Host.Do("wait 3.1");
-        Assert.DoesNotContain(shake, CameraShaker.Instance.ShakeInstances);
+        Assert.Equal((0f, rest), (shake.NormalizedFadeTime, camera.position));
+        Host.Do("enter");
+        Host.Do("wait 1.1");
+        Assert.Equal(1f, shake.NormalizedFadeTime);
     }
 
     [Fact]

@@ -96,6 +96,7 @@ namespace MyMonetization
         private void OnDestroy()
         {
             Analytics.FlushEvents();
+            RemoteSettings.Updated -= RemoteSettingsUpdated;
         }
         #endregion
     }

@@ -42,6 +42,7 @@ namespace MyMonetization.Core
 
         private void RequestInterstitialAd()
         {
+            DisposeInterstitial();
             interstitial = new InterstitialAd("YOUR_AUDIENCE_NETWORK_INTERSTITIAL_PLACEMENT_ID");
 
             this.interstitial.Register(registedGameObject);
@@ -79,6 +80,7 @@ namespace MyMonetization.Core
         {
             if (interstitial != null)
                 interstitial.Dispose();
+            interstitial = null;
         }
     }
 }

@@ -44,6 +44,7 @@ namespace MyMonetization.Core
         void RequestRewardBasedVideo()
         {
             _success = false;
+            DisposeRewardedVideo();
             this.rewardedVideoAd = new RewardedVideoAd("YOUR_AUDIENCE_NETWORK_REWARDED_PLACEMENT_ID");
             this.rewardedVideoAd.Register(registedGameObject);
             // Set delegates to get notified on changes or when the user interacts with the ad.
@@ -55,7 +56,7 @@ namespace MyMonetization.Core
             this.rewardedVideoAd.RewardedVideoAdDidFailWithError = (string error) =>
             {
             };
-            this.rewardedVideoAd.RewardedVideoAdWillLogImpression = () =>
+            this.rewardedVideoAd.RewardedVideoAdComplete = () =>
             {
                 _success = true;
             };
@@ -83,6 +84,7 @@ namespace MyMonetization.Core
             {
                 rewardedVideoAd.Dispose();
             }
+            rewardedVideoAd = null;
         }
     }
 }
