@@ -7,11 +7,11 @@ public class Rotater : MonoBehaviour
     public bool degistir;
     [Range(0f, 1f)]
     public float speed;
-    bool flag1 = true;
-    bool degree = true;
+    bool movingUp = true;
+    bool countFinished = true;
     [Range(0, 30)]
     public float degistir_sure;
-    float surfaceDegree;
+    float elapsedSeconds;
     float rotateSpeed;
     
 
@@ -24,11 +24,11 @@ public class Rotater : MonoBehaviour
     public float low_limit;
     [Range(0, 30)]
     public float up_speed;
-    float YAxix;
-    private bool flag2;
+    float yPosition;
+    private bool movingDown;
     void Start()
     {
-        YAxix = transform.position.y;
+        yPosition = transform.position.y;
         rotateSpeed = speed;
     }
 
@@ -47,14 +47,14 @@ public class Rotater : MonoBehaviour
         }
         else
         {
-            if (degree)
+            if (countFinished)
             {
-                StartCoroutine(Surfacearound());
-                degree = false;
+                StartCoroutine(CountSeconds());
+                countFinished = false;
             }
-            if (degistir_sure < surfaceDegree)
+            if (degistir_sure < elapsedSeconds)
             {
-                surfaceDegree = 0;
+                elapsedSeconds = 0;
                 if (sol == true)
                 {
                     sol = false;
@@ -77,40 +77,40 @@ public class Rotater : MonoBehaviour
 
         if (up)
         {
-            if (flag1)
+            if (movingUp)
             {
-                YAxix = Mathf.MoveTowards(YAxix, up_limit, (Time.deltaTime * .2f) * up_speed);
-                gameObject.transform.position = new Vector3(gameObject.transform.position.x, YAxix, gameObject.transform.position.z);
+                yPosition = Mathf.MoveTowards(yPosition, up_limit, (Time.deltaTime * .2f) * up_speed);
+                gameObject.transform.position = new Vector3(gameObject.transform.position.x, yPosition, gameObject.transform.position.z);
                 if (gameObject.transform.position.y >= up_limit - 0.02f)
                 {
-                    flag1 = false;
-                    flag2 = true;
+                    movingUp = false;
+                    movingDown = true;
 
                 }
             }
-            else if (flag2)
+            else if (movingDown)
             {
-                YAxix = Mathf.MoveTowards(YAxix, low_limit, (Time.deltaTime * .2f) * up_speed);
-                gameObject.transform.position = new Vector3(gameObject.transform.position.x, YAxix, gameObject.transform.position.z);
+                yPosition = Mathf.MoveTowards(yPosition, low_limit, (Time.deltaTime * .2f) * up_speed);
+                gameObject.transform.position = new Vector3(gameObject.transform.position.x, yPosition, gameObject.transform.position.z);
                 if (gameObject.transform.position.y <= low_limit + 0.02f)
                 {
-                    flag1 = true;
-                    flag2 = false;
+                    movingUp = true;
+                    movingDown = false;
                 }
             }
         }
 
     }
 
-    IEnumerator Surfacearound()
+    IEnumerator CountSeconds()
     {
         for (int i = 0; i < degistir_sure; i++)
         {
-            surfaceDegree++;
+            elapsedSeconds++;
             yield return new WaitForSeconds(1);
         }
 
-        degree = true;
+        countFinished = true;
 
     }
 }
