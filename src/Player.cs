@@ -15,7 +15,7 @@ public class Player : MonoBehaviour
     }
     void Update()
     {
-        if(Input.GetMouseButtonDown(0) && !ISClickOnUIElement())
+        if(Input.GetMouseButtonDown(0) && !IsClickOnUIElement())
         {
             rb.isKinematic = false;
             rb.AddForce(Vector3.up*10*Time.fixedDeltaTime*100,ForceMode.Impulse);
@@ -61,7 +61,7 @@ public class Player : MonoBehaviour
         UIManager.Instance.OpenLevelCompletePanel();
     }
 
-    private bool ISClickOnUIElement()
+    private bool IsClickOnUIElement()
     {
         if (Application.isEditor)
             return EventSystem.current.IsPointerOverGameObject();

@@ -5,7 +5,7 @@ namespace MyMonetization.Core
     public class AudienceNetworkInterstitial
     {
         InterstitialAd interstitial;
-        private GameObject registedGameObject;
+        private GameObject registeredGameObject;
         bool _isLoaded, didClose;
         public bool IsLoaded
         {
@@ -23,7 +23,7 @@ namespace MyMonetization.Core
 
         public AudienceNetworkInterstitial(GameObject regGameObj)
         {
-            registedGameObject = regGameObj;
+            registeredGameObject = regGameObj;
             RequestInterstitialAd();
         }
 
@@ -45,7 +45,7 @@ namespace MyMonetization.Core
             DisposeInterstitial();
             interstitial = new InterstitialAd("YOUR_AUDIENCE_NETWORK_INTERSTITIAL_PLACEMENT_ID");
 
-            this.interstitial.Register(registedGameObject);
+            this.interstitial.Register(registeredGameObject);
 
             // Set delegates to get notified on changes or when the user interacts with the ad.
             this.interstitial.InterstitialAdDidLoad = () =>

@@ -7,7 +7,7 @@ namespace MyMonetization.Core
     {
         RewardedVideoAd rewardedVideoAd;
         Action<bool> Success;
-        private GameObject registedGameObject;
+        private GameObject registeredGameObject;
         bool _success,_isLoaded, didClose;
         public bool IsLoaded
         {
@@ -24,7 +24,7 @@ namespace MyMonetization.Core
         }
         public AudienceNetworkRewardVideo(GameObject regGameObj)
         {
-            registedGameObject = regGameObj;
+            registeredGameObject = regGameObj;
             RequestRewardBasedVideo();
         }
         public void ShowRewardVideoAd(Action<bool> success)
@@ -46,7 +46,7 @@ namespace MyMonetization.Core
             _success = false;
             DisposeRewardedVideo();
             this.rewardedVideoAd = new RewardedVideoAd("YOUR_AUDIENCE_NETWORK_REWARDED_PLACEMENT_ID");
-            this.rewardedVideoAd.Register(registedGameObject);
+            this.rewardedVideoAd.Register(registeredGameObject);
             // Set delegates to get notified on changes or when the user interacts with the ad.
             this.rewardedVideoAd.RewardedVideoAdDidLoad = () =>
             {

@@ -20,7 +20,7 @@ namespace MyMonetization.Core
                     ShowFirstUnityInterstitial();
                     break;
                 case MonetizationNetwork.AudienceNetwork:
-                    ShowFristFBInterstitial();
+                    ShowFirstFBInterstitial();
                     break;
             }
             ChangeWhichFirstAdShow();
@@ -57,7 +57,7 @@ namespace MyMonetization.Core
                 }
             }
         }
-        void ShowFristFBInterstitial()
+        void ShowFirstFBInterstitial()
         {
             if (FBInterstitial != null && FBInterstitial.IsLoaded)
             {

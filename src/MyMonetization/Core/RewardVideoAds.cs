@@ -22,7 +22,7 @@ namespace MyMonetization.Core
                     ShowFirstUnityRewardVideo(success);
                     break;
                 case MonetizationNetwork.AudienceNetwork:
-                    ShowFristAudienceNetworkRewardVideo(success);
+                    ShowFirstAudienceNetworkRewardVideo(success);
                     break;
             }
             ChangeWhichFirstAdShow();
@@ -60,7 +60,7 @@ namespace MyMonetization.Core
                 }
             }
         }
-        void ShowFristAudienceNetworkRewardVideo(Action<bool> success)
+        void ShowFirstAudienceNetworkRewardVideo(Action<bool> success)
         {
             if (fbRewardVideo != null && fbRewardVideo.IsLoaded)
             {
