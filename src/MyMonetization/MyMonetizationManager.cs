@@ -74,7 +74,7 @@ namespace MyMonetization
             {
                 Destroy(this.gameObject);
             }
-            RemoteSettings.Updated += new RemoteSettings.UpdatedEventHandler(RemoteSettingsUpdated);
+            RemoteSettings.Updated += RemoteSettingsUpdated;
             RemoteSettingsUpdated();
         }
         void RemoteSettingsUpdated()
