@@ -30,13 +30,13 @@ public class ThemeManager : MonoBehaviour
     }
     void ChangeTheme()
     {
-        var input = UnityEngine.Random.Range(0, themeDatas.Count);
-        if (input == index &&  themeDatas.Count > 1)
+        var randomIndex = UnityEngine.Random.Range(0, themeDatas.Count);
+        if (randomIndex == index &&  themeDatas.Count > 1)
         {
             ChangeTheme();
             return;
         }
-        index = input;
+        index = randomIndex;
         ballLight.color = themeDatas[index].ballColor;
         ballMat.color = themeDatas[index].ballColor;
         pillarMat.color = themeDatas[index].pillarColor;
